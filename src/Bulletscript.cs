@@ -52,6 +52,14 @@ public class BulletScript : MonoBehaviour
 				_text_kills.text = "KILLS: " + GameObject.Find("GameManager").GetComponent<GameManager>().kills;
 			}
         }
+		if (destroyOnImpact)
+		{
+			Destroy(gameObject);
+		}
+		else
+		{
+			StartCoroutine(DestroyTimer());
+		}
 	}
 
 	IEnumerator DestroyTimer()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Removes only this component one second after Start; its GameObject remains.
+/// Removes its GameObject one second after Start.
 /// </summary>
 public class Dlt : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class Dlt : MonoBehaviour
         time -= Time.deltaTime;
         if (time <= 0)
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
     }
 }

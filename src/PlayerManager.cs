@@ -37,9 +37,8 @@ public class PlayerManager : MonoBehaviour
             }
         }
 
-        // Triggers only when HP is strictly below zero, so exactly 0 HP does not end the game.
-        // end_bl keeps the panel activation to once.
-        if (playerHP < 0 && !end_bl) {
+        // Triggers once HP reaches zero or below. end_bl keeps the panel activation to once.
+        if (playerHP <= 0 && !end_bl) {
             GameObject.Find("Canvas").transform.Find("PanelEnd").gameObject.SetActive(true);
             end_bl = true;
         }
