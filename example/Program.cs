@@ -108,14 +108,13 @@ public static class Program
             // In wave 2 the player walks along the first zombie row at its own height, over one
             // zombie a second, until the end panel shows.
             var at = player.position;
-            if (Show("Text_Wave_Number") == "WAVE: 2" && !On("PanelEnd") && at.z == 72.5f)
+            if (Show("Text_Wave_Number") == "WAVE: 2" && !On("PanelEnd"))
             {
-                System.Console.WriteLine($"{time,6:0.00} s  the player, back at ({at.x}, {at.y}, {at.z}), walks along the first zombie row");
-                player.position = new Vector3(-111.05f, at.y, 22.59f);
-            }
-            else if (Show("Text_Wave_Number") == "WAVE: 2" && !On("PanelEnd"))
-            {
-                player.position = at + new Vector3(1.5f * Step, 0, 0);
+                if (at.z == 72.5f)
+                {
+                    System.Console.WriteLine($"{time,6:0.00} s  the player, back at ({at.x}, {at.y}, {at.z}), walks along the first zombie row");
+                }
+                player.position = at.z == 72.5f ? new Vector3(-111.05f, at.y, 22.59f) : at + new Vector3(1.5f * Step, 0, 0);
             }
             ended |= On("PanelEnd");
 
