@@ -31,8 +31,9 @@ public class BulletScript : MonoBehaviour
 	{
 		print(collision.gameObject.name);
 		// Zombies are matched only by instance name; spawned prefab copies carry the "(Clone)"
-		// suffix, so a renamed or new zombie prefab must be listed here.
-		if (collision.gameObject.name == "ZombieRig(Clone)" || collision.gameObject.name == "ZombieRig_1(Clone)" || collision.gameObject.name == "ZombieRig_2(Clone)" || collision.gameObject.name == "ZombieRig_3(Clone)" || collision.gameObject.name == "ZombieRig_4(Clone)")
+		// suffix, so a renamed or new zombie prefab must be listed here. A dead one takes no more hits.
+		if ((collision.gameObject.name == "ZombieRig(Clone)" || collision.gameObject.name == "ZombieRig_1(Clone)" || collision.gameObject.name == "ZombieRig_2(Clone)" || collision.gameObject.name == "ZombieRig_3(Clone)" || collision.gameObject.name == "ZombieRig_4(Clone)")
+			&& collision.gameObject.GetComponent<ZombyController>().hp > 0)
         {
 			ContactPoint contact = collision.contacts[0];
 			Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);

@@ -125,6 +125,11 @@ public class GameTests
         Assert.True(zombie.GetComponent<Follow>().rip);
         Assert.Equal(1, GameObject.Find("GameManager").GetComponent<GameManager>().kills);
         Assert.Equal("KILLS: 1", Show("Text_KILLS"));
+
+        // A dead zombie keeps its collider: another hit neither hurts it nor counts again.
+        Program.Hit(bullet, zombie);
+        Assert.Equal(0, zombie.GetComponent<ZombyController>().hp);
+        Assert.Equal("KILLS: 1", Show("Text_KILLS"));
     }
 
     [Fact]
