@@ -81,9 +81,8 @@ public class GameManager : MonoBehaviour
     void SpawnZombie()
     {
         print("SpawnZombie");
-        // start_z offsets the X coordinate and start_x offsets Z.
-        float start_z = 0.0f;
         float start_x = 0.0f;
+        float start_z = 0.0f;
         // Makes 180 enemies in two rows: 81 at j 0 to 80 (X +0 to +120), then 99 one row back at Z
         // -1.5 (X +0 to +147).
         for (int j = 0; j < 180;j++)
@@ -93,33 +92,33 @@ public class GameManager : MonoBehaviour
             {
                 case 1: 
                     {
-                        zombie[j] = Instantiate(enemy1, new Vector3(-109.05f + start_z, 0.0f, 22.59f + start_x), Quaternion.identity);
+                        zombie[j] = Instantiate(enemy1, new Vector3(-109.05f + start_x, 0.0f, 22.59f + start_z), Quaternion.identity);
                         break;
                     }
                 case 2: 
                     {
-                        zombie[j] = Instantiate(enemy2, new Vector3(-109.05f + start_z, 0.0f, 22.59f + start_x), Quaternion.identity);
+                        zombie[j] = Instantiate(enemy2, new Vector3(-109.05f + start_x, 0.0f, 22.59f + start_z), Quaternion.identity);
                         break;
                     }
                 case 3: 
                     {
-                        zombie[j] = Instantiate(enemy3, new Vector3(-109.05f + start_z, 0.0f, 22.59f + start_x), Quaternion.identity);
+                        zombie[j] = Instantiate(enemy3, new Vector3(-109.05f + start_x, 0.0f, 22.59f + start_z), Quaternion.identity);
                         break;
                     }
                 case 4: 
                     {
-                        zombie[j] = Instantiate(enemy4, new Vector3(-109.05f + start_z, 0.0f, 22.59f + start_x), Quaternion.identity);
+                        zombie[j] = Instantiate(enemy4, new Vector3(-109.05f + start_x, 0.0f, 22.59f + start_z), Quaternion.identity);
                         break;
                     }
             }
             if (j == 80)
             {
-                start_z = 0.0f;
-                start_x = -1.5f;
+                start_x = 0.0f;
+                start_z = -1.5f;
             }
             else
             {
-                start_z = start_z + 1.5f;
+                start_x = start_x + 1.5f;
             }
         }
     }
