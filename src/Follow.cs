@@ -44,7 +44,7 @@ public class Follow : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        player = GameObject.Find("Player").gameObject;
+        player = GameObject.Find("Player");
         // Gives 2.5 to 4.0.
         attackSpeed = 1.0f + Random.Range(1.5f, 3f);
         // Gives 1.5 to 2.0. This keeps it at or below the 2.0 damage range checked below.

@@ -37,12 +37,12 @@ public class GameManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        _door = GameObject.Find("Door").gameObject;
+        _door = GameObject.Find("Door");
         _text_wave = GameObject.Find("Canvas").transform.Find("Text_Wave").
-            GetComponent<Text>() as Text;
+            GetComponent<Text>();
         _wave_number = 1;
         _text_wave_number = GameObject.Find("Canvas").transform.Find("Text_Wave_Number").
-            GetComponent<Text>() as Text;
+            GetComponent<Text>();
         _text_wave_number.text = "WAVE: " + _wave_number;
         // 1000 slots, but SpawnZombie fills only indices 0 to 179.
         zombie = new GameObject[1000];
