@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour
         print("KillZombie");
         // Runs before SpawnZombie reuses the same indices, so old enemies are destroyed before
         // their slots are overwritten.
-        for (int i = 0; i < 1000;i++)
+        for (int i = 0; i < zombie.Length;i++)
         {
             if(zombie[i] != null)
             {
